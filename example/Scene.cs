@@ -77,6 +77,7 @@ public static class Scene {
 		freezing.closedFreezer = Child(freezing.gameObject, "ClosedFreezer", false);
 		freezing.freezerAnimation = Add<TweenRotation>(freezing.gameObject, "FreezerAnimation");
 		freezing.timerTween = Add<TweenPosition>(freezing.gameObject, "Timer");
+		freezing.timerTween.enabled = false;
 		freezing.candyTexture = Add<UITexture>(freezing.gameObject, "Candy");
 		freezing.stickTexture = Add<UITexture>(freezing.gameObject, "Stick");
 
