@@ -36,7 +36,7 @@ public class FinalPhotoPanel : BasePanel {
 		candyStickText.mainTexture = Resources.Load<Texture>("CandySticks/"+Singleton<GameManager>.Instance.stickSelectionIndex);
 		candyStickText.MakePixelPerfect();
 
-		GameObject candyImg = NGUITools.AddChild (candyParent, Singleton<GameManager>.Instance.candyImage);
+		NGUITools.AddChild (candyParent, Singleton<GameManager>.Instance.candyImage);
 
 		mpaint.GetComponent<Renderer>().material.mainTexture = Singleton<GameManager>.Instance.eatingCakeImage;
 
