@@ -14,7 +14,7 @@ public class PourLiquidPanel : BasePanel {
 	public GameObject nextButton;
 
 	bool machineButtonPressed;
-	bool flag;
+	bool machineButtonPressingEnabled;
 
 	void Start(){
 		GoogleAnalytics.LogScreenView ("Liquid Pouring Screen");
@@ -68,24 +68,24 @@ public class PourLiquidPanel : BasePanel {
 		Singleton<SoundManager>.Instance.PlayIceLollyFillingSound();
 		visualClue.SetActive (false);
 		mixtureParticles.enableEmission = true;
-		if(flag)
+		if(machineButtonPressingEnabled)
 			machineButtonPressed = true;
 		else
 			Invoke("EnableMachineButtonPressing",1.5f);
 	}
 
 	public void OnMachineButtonReleased(){
-		flag = true;
+		machineButtonPressingEnabled = true;
 		Singleton<SoundManager>.Instance.StopInGameLoop();
 		mixtureParticles.enableEmission = false;
 		machineButtonPressed = false;
 	}
 
 	void EnableMachineButtonPressing(){
-		if(!flag)
+		if(!machineButtonPressingEnabled)
 		{
 			machineButtonPressed = true;
-			flag = true;
+			machineButtonPressingEnabled = true;
 		}
 	}
 
