@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using unitycoder_EatingPaint;
+using State = GameNavigationController.GameState;
 
 public static class Scene {
 
@@ -20,46 +21,47 @@ public static class Scene {
 
 		GameObject prefabs = new GameObject("Prefabs");
 		prefabs.SetActive(false);
-		navigation.panels = Enum.GetNames<GameNavigationController.GameState>().Select(state => Child(prefabs, state)).ToArray();
+		navigation.panels = Enum.GetNames<State>().Select(state => Child(prefabs, state)).ToArray();
 		foreach (GameObject panel in navigation.panels) {
 			panel.AddComponent<UIPanel>();
 		}
+		GameObject Panel(State state) => navigation.panels[(int)state];
 		gameManager.candyImage = Picture(prefabs, "Candy", "Candy").gameObject;
 
-		MainMenuPanel menu = navigation.panels[0].AddComponent<MainMenuPanel>();
+		MainMenuPanel menu = Panel(State.MainMenu).AddComponent<MainMenuPanel>();
 		menu.soundOn = Child(menu.gameObject, "SoundOn");
 		menu.soundOff = Child(menu.gameObject, "SoundOff");
 
-		navigation.panels[1].AddComponent<SelectionScreenPanel>().fruitsInGrid = Grid(navigation.panels[1], 8, "Fruits/");
+		Panel(State.SelectionScene).AddComponent<SelectionScreenPanel>().fruitsInGrid = Grid(Panel(State.SelectionScene), 8, "Fruits/");
 
-		MixturePanel mixture = navigation.panels[2].AddComponent<MixturePanel>();
-		GameObject panel2 = mixture.gameObject;
-		mixture.fruitsInGrid = Enumerable.Range(0, 8).Select(i => Picture(panel2, "Fruit" + i, "Fruits/" + i, false).gameObject).ToArray();
-		mixture.gridItems = new[] { "JugButton", "SugarButton", "FruitsButton" }.Select((name, i) => With<BoxCollider>(With<TweenScale>(Picture(panel2, name, "Grid/" + name).gameObject, 1, i == 0), 1, i == 0)).ToArray();
-		mixture.jug = With<TweenRotation>(With<TweenPosition>(Child(panel2, "Jug", false), 2), 2);
-		mixture.waterParticals = Child(panel2, "WaterParticles", false);
-		mixture.waterInBlender = Add<UI2DSprite>(panel2, "WaterInBlender");
+		MixturePanel mixture = Panel(State.MixtureScene).AddComponent<MixturePanel>();
+		GameObject mixturePanel = mixture.gameObject;
+		mixture.fruitsInGrid = Enumerable.Range(0, 8).Select(i => Picture(mixturePanel, "Fruit" + i, "Fruits/" + i, false).gameObject).ToArray();
+		mixture.gridItems = new[] { "JugButton", "SugarButton", "FruitsButton" }.Select((name, i) => With<BoxCollider>(With<TweenScale>(Picture(mixturePanel, name, "Grid/" + name).gameObject, 1, i == 0), 1, i == 0)).ToArray();
+		mixture.jug = With<TweenRotation>(With<TweenPosition>(Child(mixturePanel, "Jug", false), 2), 2);
+		mixture.waterParticals = Child(mixturePanel, "WaterParticles", false);
+		mixture.waterInBlender = Add<UI2DSprite>(mixturePanel, "WaterInBlender");
 		mixture.waterInBlender.fillAmount = 0f;
 		With<TweenColor>(mixture.waterInBlender.gameObject, 1, false);
 		With<UI2DSpriteAnimation>(mixture.waterInBlender.gameObject, 1, false).GetComponent<UI2DSpriteAnimation>().frames = new[] { Resources.Load<Sprite>("Blender/0"), Resources.Load<Sprite>("Blender/1") };
-		mixture.sugarInJug = Add<TweenAlpha>(panel2, "SugarInJug", false);
-		mixture.sugarSpoon = With<TweenPosition>(Child(panel2, "SugarSpoon", false), 2);
-		mixture.sugarParticals = Child(panel2, "SugarParticles", false);
+		mixture.sugarInJug = Add<TweenAlpha>(mixturePanel, "SugarInJug", false);
+		mixture.sugarSpoon = With<TweenPosition>(Child(mixturePanel, "SugarSpoon", false), 2);
+		mixture.sugarParticals = Child(mixturePanel, "SugarParticles", false);
 		mixture.sugarOnSpoon = Add<TweenScale>(mixture.sugarSpoon, "SugarOnSpoon");
-		mixture.plate = With<TweenPosition>(Child(panel2, "Plate", false), 2);
+		mixture.plate = With<TweenPosition>(Child(mixturePanel, "Plate", false), 2);
 		mixture.plateFruitsTexture = Enumerable.Range(0, 8).Select(i => Resources.Load<Texture>("PlateFruits/" + i)).ToArray();
 		mixture.fruitsInPlates = With<TweenAlpha>(With<TweenPosition>(Add<UITexture>(mixture.plate, "FruitsInPlate").gameObject));
-		mixture.blenderPanel = Child(panel2, "Blender");
+		mixture.blenderPanel = Child(mixturePanel, "Blender");
 		mixture.blenderLid = With<TweenRotation>(Child(mixture.blenderPanel, "BlenderLid"), 2);
-		mixture.buttonGesture = Child(panel2, "ButtonGesture", false);
-		mixture.blenderButton = With<BoxCollider>(With<TweenRotation>(Child(panel2, "BlenderButton"), 2), 1, false);
-		mixture.redLight = Child(panel2, "RedLight", false);
-		mixture.nextbutton = Child(panel2, "NextButton", false);
+		mixture.buttonGesture = Child(mixturePanel, "ButtonGesture", false);
+		mixture.blenderButton = With<BoxCollider>(With<TweenRotation>(Child(mixturePanel, "BlenderButton"), 2), 1, false);
+		mixture.redLight = Child(mixturePanel, "RedLight", false);
+		mixture.nextbutton = Child(mixturePanel, "NextButton", false);
 		mixture.shakeColor = gameManager.flavorColors;
 
-		navigation.panels[3].AddComponent<ShapeSelection>().shapesInGrid = Grid(navigation.panels[3], 6, "CandyShapes/");
+		Panel(State.StickSelectionScene).AddComponent<ShapeSelection>().shapesInGrid = Grid(Panel(State.StickSelectionScene), 6, "CandyShapes/");
 
-		PourLiquidPanel pour = navigation.panels[4].AddComponent<PourLiquidPanel>();
+		PourLiquidPanel pour = Panel(State.PourLiquidScene).AddComponent<PourLiquidPanel>();
 		pour.candyShapeTexture = Add<UITexture>(pour.gameObject, "CandyShape");
 		pour.candyFillingTexture = Add<UITexture>(pour.gameObject, "CandyFilling");
 		pour.candyHighlightTexture = Add<UITexture>(pour.gameObject, "CandyHighlight");
@@ -72,7 +74,7 @@ public static class Scene {
 		pour.visualClue = Child(pour.gameObject, "VisualClue");
 		pour.nextButton = Child(pour.gameObject, "NextButton", false);
 
-		FreezingPanel freezing = navigation.panels[5].AddComponent<FreezingPanel>();
+		FreezingPanel freezing = Panel(State.FreezeScene).AddComponent<FreezingPanel>();
 		freezing.openFreezer = Child(freezing.gameObject, "OpenFreezer");
 		freezing.closedFreezer = Child(freezing.gameObject, "ClosedFreezer", false);
 		freezing.freezerAnimation = Add<TweenRotation>(freezing.gameObject, "FreezerAnimation");
@@ -81,7 +83,7 @@ public static class Scene {
 		freezing.candyTexture = Add<UITexture>(freezing.gameObject, "Candy");
 		freezing.stickTexture = Add<UITexture>(freezing.gameObject, "Stick");
 
-		FinalPhotoPanel final = navigation.panels[6].AddComponent<FinalPhotoPanel>();
+		FinalPhotoPanel final = Panel(State.DecorationScene).AddComponent<FinalPhotoPanel>();
 		final.background = Picture(final.gameObject, "Background", "Patterns/Default");
 		final.candyStickText = Add<UITexture>(final.gameObject, "CandyStick");
 		final.candyParent = Child(final.gameObject, "CandyParent");
@@ -92,9 +94,9 @@ public static class Scene {
 		final.unlockCharacter = Child(final.gameObject, "UnlockCharacter");
 		final.lockCharactersTex = Enumerable.Range(3, 5).Select(i => Resources.Load<Texture>("Characters/" + i)).ToArray();
 
-		navigation.panels[7].AddComponent<PrivacyPolicyPanel>();
+		Panel(State.PrivacyPolicy).AddComponent<PrivacyPolicyPanel>();
 
-		RateScript rate = navigation.panels[8].AddComponent<RateScript>();
+		RateScript rate = Panel(State.RateUsPanel).AddComponent<RateScript>();
 		rate.emptyStar = Resources.Load<Texture>("Stars/Empty");
 		rate.fullStar = Resources.Load<Texture>("Stars/Full");
 		rate.starsRoot = Child(rate.gameObject, "Stars");
@@ -102,8 +104,8 @@ public static class Scene {
 			Add<UITexture>(rate.starsRoot, i.ToString()).mainTexture = rate.emptyStar;
 		}
 
-		for (int i = 9; i < 12; i++) {
-			navigation.panels[i].AddComponent<BasePanel>();
+		foreach (State state in new[] { State.Store, State.DailyBonusPopup, State.WatchVideoPopUp }) {
+			Panel(state).AddComponent<BasePanel>();
 		}
 
 		PlayerLoop.Frame();
