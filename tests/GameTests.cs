@@ -6,7 +6,7 @@ using Xunit;
 using State = GameNavigationController.GameState;
 
 // Each test loads the example's scene and plays it as the player would, a line a touch (one class: the scene is shared).
-public class JobTests {
+public class GameTests {
 
 	static readonly string[] ToMixture = { "OnPlayButtonClicked", "OnFlavourClicked 2" };
 	static readonly string[] ToShapes = ToMixture.Concat(new[] { "OnJugButtonPressed", "wait 7", "OnSugarButtonClicked", "wait 3", "OnFruitsButtonPressed", "wait 3", "OnBlenderButtonPressed", "wait 5", "OnNextButtonClicked" }).ToArray();
@@ -15,7 +15,7 @@ public class JobTests {
 
 	readonly StringWriter output = new StringWriter();
 
-	public JobTests(){
+	public GameTests(){
 		Console.SetOut(output);
 		AudioListener.volume = 1f;
 		Scene.Load();
